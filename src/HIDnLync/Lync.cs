@@ -1,7 +1,6 @@
 #region Using Directives
 
 using Microsoft.Lync.Model;
-using Microsoft.Lync.Model.Conversation;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Automation;
@@ -36,6 +35,7 @@ namespace HIDnLync
 
     public enum AccessModifierKeys
     {
+        None = 0,
         Alt = 0x0001,
         Control = 0x0002,
         Shift = 0x0004,

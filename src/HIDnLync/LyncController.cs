@@ -104,7 +104,7 @@ namespace HIDnLync
                     SetupLyncClient();
                     /* setup client callback event handlers */
                     WireUpEvents();
-                    ClientState = _lyncClient.State;
+                    ClientState = (LyncClientState)_lyncClient.State;
                     ControllerState = LyncControllerState.lcnsInitialised;
                 }
 
@@ -167,7 +167,7 @@ namespace HIDnLync
             {
                 if (_lyncClient != null)
                 {
-                    ClientState = _lyncClient.State;
+                    ClientState = (LyncClientState)_lyncClient.State;
                 }
             }
             catch (Exception)
@@ -284,7 +284,7 @@ namespace HIDnLync
              *  sign out triggers deinit of this app, sign in should trigger a reinit, 
              *  so the user shouldnt have to stop and restart the mon app to notice any change
              */
-            ClientState = e.NewState;
+            ClientState = (LyncClientState)e.NewState;
 
             switch (e.NewState)
             {
