@@ -22,7 +22,7 @@ namespace HIDnLync
 
         public ActionSet(string settingString)
         {
-            string[] fields = (settingString ?? string.Empty).Split(',');
+            string[] fields = settingString.Split(',');
             if (fields.Length != 10)
             {
                 /* the empty default, or a string that isn't an action set: an empty action set */
