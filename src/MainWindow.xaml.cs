@@ -370,7 +370,7 @@ namespace HIDnLync
         {
             try
             {
-                System.Diagnostics.Process.Start("readme.html");
+                System.Diagnostics.Process.Start(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "readme.html"));
             }
             catch
             {
