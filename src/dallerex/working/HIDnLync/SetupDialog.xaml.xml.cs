@@ -172,7 +172,7 @@ namespace HIDnLync
                     for (int a = 9; a > c; a--)
                     {
                         if (_checkShift[c].IsChecked.Value == _checkShift[a].IsChecked.Value && _checkCtrl[c].IsChecked.Value == _checkCtrl[a].IsChecked.Value && _checkAlt[c].IsChecked.Value == _checkAlt[a].IsChecked.Value && _checkWin[c].IsChecked.Value == _checkWin[a].IsChecked.Value && _hotkey[c].Text == _hotkey[a].Text)
-                            dupeList = dupeList + ", " + c;
+                            { dupeList = dupeList + ", " + c; break; }
                     }
                 }
             }
@@ -256,7 +256,7 @@ namespace HIDnLync
         private void HotkeyTextChanged(object sender, RoutedEventArgs e)
         {
             if ((sender as System.Windows.Controls.TextBox).Text.Length > 1) { (sender as System.Windows.Controls.TextBox).Text = (sender as System.Windows.Controls.TextBox).Text.Substring(0, 1); }
-            (sender as System.Windows.Controls.TextBox).Text = (sender as System.Windows.Controls.TextBox).Text.ToUpper();
+            (sender as System.Windows.Controls.TextBox).Text = (sender as System.Windows.Controls.TextBox).Text.ToUpperInvariant();
             (sender as System.Windows.Controls.TextBox).Text = Regex.Replace((sender as System.Windows.Controls.TextBox).Text, "[^a-zA-Z0-9]", "");
         }
 
