@@ -361,9 +361,9 @@ namespace HIDnLync
 
         private void mnuHelpAbout_Click(object sender, RoutedEventArgs e)
         {
-            Window2 lWindow2 = new Window2();
-            lWindow2.Owner=this;
-            lWindow2.ShowDialog();
+            HelpAbout lHelpAbout = new HelpAbout();
+            lHelpAbout.Owner=this;
+            lHelpAbout.ShowDialog();
         }
 
         private void mnuHelpReadme_Click(object sender, RoutedEventArgs e)

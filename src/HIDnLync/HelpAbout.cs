@@ -11,10 +11,10 @@ namespace HIDnLync
     /// <summary>
     /// Interaction logic for HelpAbout.xaml
     /// </summary>
-    public partial class Window2 : Window
+    public partial class HelpAbout : Window
     {
             
-        public Window2()
+        public HelpAbout()
         {
             InitializeComponent();
             string version = Assembly.GetCallingAssembly().GetName().Version.ToString();
