@@ -58,7 +58,7 @@ namespace HIDnLync
             Loaded += new RoutedEventHandler(MainWindow_Loaded);
 
             _notifyIcon = new System.Windows.Forms.NotifyIcon { BalloonTipText = "Click the tray icon to restore.", BalloonTipTitle = "HIDnLync", Text = "HIDnLync" };
-            _notifyIcon.Click += new System.EventHandler(m_notifyIcon_Click);
+            _notifyIcon.Click += new System.EventHandler(_notifyIcon_Click);
             _notifyIcon.Icon = HIDnLync.Properties.Resources.HIDnLync;
 
             // Wireup event handlers:
@@ -302,7 +302,7 @@ namespace HIDnLync
         }
 
 
-        void m_notifyIcon_Click(object sender, EventArgs e)
+        void _notifyIcon_Click(object sender, EventArgs e)
         {
             Show();
             WindowState = _storedWindowState;
